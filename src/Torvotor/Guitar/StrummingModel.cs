@@ -1,0 +1,188 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+
+
+namespace Torvotor.Guitar
+{
+    /// <summary>
+    /// Builds the timed strumming patterns. Lists 0 onward come from XML in file order; lists 3 and
+    /// 4 also get hard-coded rows. Those hard-coded rows are never rescaled when the tempo changes.
+    /// </summary>
+    public class StrummingModel
+    {
+        List<Strumming> strummingSource = new List<Strumming>();
+        List<List<double[]>> strummingPatterns;
+        public double tempo = 100;
+
+        double tmpTime;
+        double tmp2Time;
+
+        double lastTime;
+        double last2Time;
+
+        StrummingContainer strummingContainer;
+
+        public StrummingModel()
+        {
+
+            strummingPatterns = new List<List<double[]>>();
+            // Six slots exist, so the XML may supply at most six patterns.
+            for (int i = 0; i < 6; i++)
+            {
+                strummingPatterns.Add(new List<double[]>());
+            }
+
+            LoadStrummingFromXml();
+            strummingPatterns[3].Add(new double[] { 0.6, 1, 4 });
+            strummingPatterns[3].Add(new double[] { 0.4, 1, 0 });
+            strummingPatterns[3].Add(new double[] { 0.0, 1, 1 });
+            strummingPatterns[3].Add(new double[] { 0.0, 1, 2 });
+
+            strummingPatterns[3].Add(new double[] { 0.6, 1, 5 });
+            strummingPatterns[3].Add(new double[] { 0.2, 1, 0 });
+            strummingPatterns[3].Add(new double[] { 0.0, 1, 1 });
+            strummingPatterns[3].Add(new double[] { 0.0, 1, 2 });
+
+            strummingPatterns[4].Add(new double[] { 1, 1, 0, 264, 5 });
+            strummingPatterns[4].Add(new double[] { 1, 1, 10, 264, 4 });
+            strummingPatterns[4].Add(new double[] { 1, 1, 20, 264, 3 });
+            strummingPatterns[4].Add(new double[] { 1, 1, 30, 264, 2 });
+            strummingPatterns[4].Add(new double[] { 1, 1, 40, 264, 1 });
+            strummingPatterns[4].Add(new double[] { 1, 1, 50, 264, 0 });
+
+        }
+
+        /// <summary>
+        /// Converts a position in ticks (960 per beat) to seconds. The first value counts bars of
+        /// metrum beats, the second beats, the third ticks. At metrum 4 and tempo 100, bar 2 beat 1
+        /// is 3840 / 1600 = 2.4 s.
+        /// </summary>
+        double CalculateStartTime(double m, double b, double t, double metrum, double tempo)
+        {
+            return ((m-1) * metrum * 960 + (b-1) * 960 + t) * (1.0 / (16.0 * tempo));
+        }
+
+        /// <summary>
+        /// Converts a tick length to seconds at the same scale; 960 ticks at tempo 100 is 0.6 s.
+        /// </summary>
+        double CalculateEndTime(double t4, double tempo)
+        {
+            return t4*(1.0 / (16.0 * tempo));
+        }
+        public List<double[]> GetStrummingPattern(int index)
+        {
+            return strummingPatterns[index];
+        }
+
+        /// <summary>
+        /// Rewrites the existing rows in place, so the patterns must already have been built by
+        /// CreateStrumming.
+        /// </summary>
+        public void UpdateTempo(int newTempo)
+        {
+            tempo = newTempo;
+            RefreshStrumming();
+        }
+
+
+        /// <summary>
+        /// Rewrites only the first strummingSource.Count lists, by index. Row counts must match
+        /// what CreateStrumming produced.
+        /// </summary>
+        void RefreshStrumming()
+        {
+            
+            int strumNumber = 0;
+            foreach (Strumming strumming in strummingSource)
+            {
+                lastTime = 0;
+                last2Time = 0;
+                for (int i = 0; i < strumming.StringTiming.Count; i++)
+                {
+
+                    tmpTime = CalculateStartTime(strumming.StringTiming[i][0], strumming.StringTiming[i][1], strumming.StringTiming[i][2], strumming.Metrum, tempo);
+                    // End values of zero or below are kept unconverted.
+                    if (strumming.StringTiming[i][3] > 0)
+                    {
+                        tmp2Time = CalculateEndTime(strumming.StringTiming[i][3], tempo);
+                    }
+                    else
+                    {
+                        tmp2Time = strumming.StringTiming[i][3];
+                    }
+
+                    strummingPatterns[strumNumber][i][0] = tmpTime - lastTime;
+                    strummingPatterns[strumNumber][i][1] = tmp2Time;
+                    strummingPatterns[strumNumber][i][2] = strumming.StringTiming[i][5];
+                    lastTime = tmpTime;
+                    last2Time = tmp2Time;
+                }
+
+                // Finishing
+                tmpTime = CalculateStartTime(3, 1, 0, strumming.Metrum, tempo);
+
+                // The last row is the finishing row. Its delay stretches the loop to the start of
+                // bar 3, which is two bars long (4.8 s at metrum 4 and tempo 100). Its -1 makes it
+                // play nothing.
+                strummingPatterns[strumNumber][strummingPatterns[strumNumber].Count - 1][0] = tmpTime - lastTime;
+                strummingPatterns[strumNumber][strummingPatterns[strumNumber].Count - 1][1] = tmpTime - last2Time;
+                strummingPatterns[strumNumber][strummingPatterns[strumNumber].Count - 1][2] = -1;
+                strumNumber++;
+            }
+        }
+
+        public void LoadStrummingFromXml()
+        {
+            strummingContainer = StrummingContainer.LoadStrummingFromXml();
+            foreach (StrummingXmlData strummingXmlData in strummingContainer.strummingXmlDataArray)
+            {
+                Strumming strumming = new Strumming(strummingXmlData);
+                strummingSource.Add(strumming);
+            }
+            strummingContainer = null; 
+            CreateStrumming();
+        }
+        /// <summary>
+        /// Each timing row needs at least six values: indices 0 to 2 give the position, 3 the end
+        /// length in ticks, and 5 the string.
+        /// </summary>
+        void CreateStrumming()
+        {
+            int strumNumber = 0;
+            foreach (Strumming strumming in strummingSource)
+            {
+                lastTime = 0;
+                last2Time = 0;
+                for (int i=0;i<strumming.StringTiming.Count;i++)
+                {
+
+                    tmpTime = CalculateStartTime(strumming.StringTiming[i][0], strumming.StringTiming[i][1], strumming.StringTiming[i][2], strumming.Metrum, tempo);
+                    if (strumming.StringTiming[i][3]>0)
+                    {
+                        tmp2Time = CalculateEndTime(strumming.StringTiming[i][3], tempo);
+                    }
+                    else
+                    {
+                        tmp2Time = strumming.StringTiming[i][3];
+                    }
+
+                    strummingPatterns[strumNumber].Add(new double[]{tmpTime-lastTime, tmp2Time-last2Time ,strumming.StringTiming[i][5]});
+                    strummingPatterns[strumNumber][i][0] = tmpTime - lastTime;
+                    // The stored end value is the converted length itself, not a difference from
+                    // the previous row.
+                    strummingPatterns[strumNumber][i][1] = tmp2Time;
+                    strummingPatterns[strumNumber][i][2] = strumming.StringTiming[i][5];
+                    lastTime = tmpTime;
+                    last2Time = tmp2Time;
+                }
+                // Finishing
+                tmpTime = CalculateStartTime(3, 1, 0, strumming.Metrum, tempo);
+                // Appends the silent finishing row that pads the pattern to two bars.
+                strummingPatterns[strumNumber].Add(new double[] { tmpTime - lastTime , tmpTime-last2Time, -1 });
+                strumNumber++;
+            }
+        }
+    }
+}
