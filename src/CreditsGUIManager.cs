@@ -60,6 +60,23 @@ public class CreditsGUIManager : MonoBehaviour {
         UIEscapeAction.OnEscape -= Escape;
     }
 
+    /// <summary>
+    /// Scrolls while the pointer is down; once it is up, the next touch starts a new drag.
+    /// </summary>
+    void Update()
+    {
+        if (Input.GetMouseButton(0))
+        {
+            bool scrolling = true;
+            Vector2 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            TouchEffect(ref scrolling, ref touchPos);
+        }
+        else
+        {
+            reset = true;
+        }
+    }
+
     void Escape()
     {
         GameManager.Instance.LoadLastOpenModeScene(true);

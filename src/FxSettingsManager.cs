@@ -35,7 +35,7 @@ public class FxSettingsManager
 	/// Subscribes to a static event, so calling Init twice adds a second handler.
 	/// </summary>
 	public static void Init () {
-        SetLevel(GameManager.Instance.Settings.GetBoolValue(Settings.SettingsValuesNames.SpecialEffects));
+        SetLevel((FxLevels)GameManager.Instance.Settings.GetIntValue(Settings.SettingsValuesNames.SpecialEffects));
         Settings.OnSettingsChange += Settings_OnSettingsChange;
 	}
 
@@ -64,21 +64,11 @@ public class FxSettingsManager
 
     static void Settings_OnSettingsChange()
     {
-        SetLevel(GameManager.Instance.Settings.GetBoolValue(Settings.SettingsValuesNames.SpecialEffects));
+        SetLevel((FxLevels)GameManager.Instance.Settings.GetIntValue(Settings.SettingsValuesNames.SpecialEffects));
     }
 
-    /// <summary>
-    /// Maps the boolean setting to AllOn or Off only.
-    /// </summary>
-    static void SetLevel(bool enabled)
+    static void SetLevel(FxLevels level)
     {
-        if (enabled)
-        {
-            fxLevel = FxLevels.AllOn;
-        }
-        else
-        {
-            fxLevel = FxLevels.Off;
-        }
+        fxLevel = level;
     }
 }

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using TouchScript.Behaviors;
 using TouchScript.Gestures;
 
 namespace Torvotor.TorvotorGUI
