@@ -15,7 +15,7 @@ public class StrummingTests
     /// <summary>
     /// The sounds the stand-in printed since line from: who played and at which dspTime.
     /// </summary>
-    internal static List<(string source, double time)> Sounds(int from)
+    static List<(string source, double time)> Sounds(int from)
     {
         return Host.Output.Skip(from).Where(l => l.Contains(" plays ")).Select(l => l.Split(' '))
             .Select(w => (w[1], double.Parse(w[w.Length - 1], System.Globalization.CultureInfo.InvariantCulture))).ToList();
@@ -58,18 +58,12 @@ public class StrummingTests
             Assert.Equal(4.8, pattern.Sum(r => r[0]), 9);
             double[] delays = pattern.Select(r => r[0]).ToArray();
             model.UpdateTempo(200);
-            Assert.Equal(delays.Select(d => d / 2), pattern.Select(r => r[0]), new DelayComparer());
+            Assert.Equal(delays.Select(d => Math.Round(d / 2, 9)), pattern.Select(r => Math.Round(r[0], 9)));
             model.UpdateTempo(100);
         }
         Assert.Equal(new double[] { 0.6, 1, 4 }, model.GetStrummingPattern(3)[0]);
         Assert.Equal(8, model.GetStrummingPattern(3).Count);
         Assert.Equal(new double[] { 1, 1, 50, 264, 0 }, model.GetStrummingPattern(4)[5]);
-    }
-
-    class DelayComparer : IEqualityComparer<double>
-    {
-        public bool Equals(double a, double b) { return Math.Abs(a - b) < 1e-9; }
-        public int GetHashCode(double d) { return 0; }
     }
 
     [Fact]
