@@ -83,6 +83,7 @@ public class SettingsPanel : MonoBehaviour, IPopUpInterface
         if (!moving)
         {
             gameObject.SetActive(true);
+            moving = true;
             StartCoroutine(Move());
         }
     }
@@ -98,7 +99,7 @@ public class SettingsPanel : MonoBehaviour, IPopUpInterface
             targetMargin = outMargin;
             if (!moving)
             {
-         
+                moving = true;
                 StartCoroutine(Move());
             }
             SaveSettings();

@@ -13,11 +13,11 @@ using Xunit;
 public class StrummingTests
 {
     /// <summary>
-    /// The sounds the stand-in printed since line from: who played and at which dspTime.
+    /// The sounds the stand-in printed since line from: who played (or stopped) and at which dspTime.
     /// </summary>
-    static List<(string source, double time)> Sounds(int from)
+    static List<(string source, double time)> Sounds(int from, string verb = " plays ")
     {
-        return Host.Output.Skip(from).Where(l => l.Contains(" plays ")).Select(l => l.Split(' '))
+        return Host.Output.Skip(from).Where(l => l.Contains(verb)).Select(l => l.Split(' '))
             .Select(w => (w[1], double.Parse(w[w.Length - 1], System.Globalization.CultureInfo.InvariantCulture))).ToList();
     }
 
@@ -64,6 +64,23 @@ public class StrummingTests
         Assert.Equal(new double[] { 0.6, 1, 4 }, model.GetStrummingPattern(3)[0]);
         Assert.Equal(8, model.GetStrummingPattern(3).Count);
         Assert.Equal(new double[] { 1, 1, 50, 264, 0 }, model.GetStrummingPattern(4)[5]);
+
+        // A fourth XML pattern comes before list 3's hard-coded rows, which a tempo change keeps.
+        string file = Path.Combine(AppContext.BaseDirectory, "Resources/Xml/Strumming/StrummingDefs.xml");
+        string text = File.ReadAllText(file);
+        try
+        {
+            entries.Last().AddAfterSelf(new XElement(entries[0]));
+            xml.Save(file);
+            StrummingModel four = new StrummingModel();
+            four.UpdateTempo(100);
+            Assert.Equal(-1, four.GetStrummingPattern(3)[12][2]);
+            Assert.Equal(new double[] { 0.0, 1, 2 }, four.GetStrummingPattern(3).Last());
+        }
+        finally
+        {
+            File.WriteAllText(file, text);
+        }
     }
 
     [Fact]
@@ -79,6 +96,10 @@ public class StrummingTests
         AssertSounds(Sounds(from), start, ("String2", 0.6), ("String1", 0.6), ("String0", 0.6), ("String4", 1.2),
             ("String2", 1.8), ("String1", 1.8), ("String0", 1.8), ("String3", 2.4),
             ("String2", 3.6), ("String1", 3.6), ("String0", 3.6), ("String2", 5.4), ("String1", 5.4), ("String0", 5.4));
+        // The first button asks for each string to be stopped at its end.
+        AssertSounds(Sounds(from, " stops "), start, ("String2", 0.9), ("String1", 0.9), ("String0", 0.9), ("String4", 1.8),
+            ("String2", 2.1), ("String1", 2.1), ("String0", 2.1), ("String3", 3.0),
+            ("String2", 4.2), ("String1", 4.2), ("String0", 4.2));
         from = Host.Output.Count;
         Program.Act("release Strumming1Button");
         Host.Wait(5);
@@ -98,6 +119,14 @@ public class StrummingTests
         strumming.ButtonClick("Strumming3Button");
         Host.Wait(0.4f);
         AssertSounds(Sounds(from), start, ("String5", 0), ("String3", 0.3));
+
+        // A second button replaces the fingering, and a late frame fires only the rows already due.
+        from = Host.Output.Count;
+        start = AudioSettings.dspTime;
+        strumming.ButtonClick("Strumming2Button");
+        Host.Step(3.7f);
+        AssertSounds(Sounds(from), start, ("String4", 0), ("String3", 0), ("Effects", 3.7),
+            ("String2", 3.7), ("String1", 3.7), ("String0", 3.7));
 
         // Muted while Strumming4Button is held, whoever plays; the release stops every pattern.
         from = Host.Output.Count;

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -117,6 +118,7 @@ namespace UnityEngine
     internal class Routine
     {
         internal IEnumerator enumerator;
+        internal string methodName;
         internal int frame;
         internal float resumeAt;
     }
@@ -137,7 +139,21 @@ namespace UnityEngine
         /// </summary>
         public void StartCoroutine(IEnumerator routine)
         {
-            Routine started = new Routine { enumerator = routine };
+            StartRoutine(new Routine { enumerator = routine });
+        }
+
+        /// <summary>
+        /// Starts this behaviour's parameterless coroutine method of that name; StopCoroutine with
+        /// the same name stops it.
+        /// </summary>
+        public void StartCoroutine(string methodName)
+        {
+            MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            StartRoutine(new Routine { enumerator = (IEnumerator)method.Invoke(this, null), methodName = methodName });
+        }
+
+        void StartRoutine(Routine started)
+        {
             routines.Add(started);
             Advance(started);
         }
@@ -148,6 +164,14 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine)
         {
             routines.RemoveAll(r => r.enumerator == routine);
+        }
+
+        /// <summary>
+        /// Stops every routine started by this method name.
+        /// </summary>
+        public void StopCoroutine(string methodName)
+        {
+            routines.RemoveAll(r => r.methodName == methodName);
         }
 
         public void StopAllCoroutines()

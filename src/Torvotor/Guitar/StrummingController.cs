@@ -7,8 +7,8 @@ namespace Torvotor.Guitar
 {
     /// <summary>
     /// Plays the loaded strumming patterns in time using the audio DSP clock. Each pattern row is
-    /// [delay after the previous row in seconds, end time, string index]. A string index of -1
-    /// plays nothing and -2 plays a random strumming effect.
+    /// [delay after the previous row's start in seconds, delay of its end after the previous row's
+    /// end, string index]. A string index of -1 plays nothing and -2 plays a random strumming effect.
     /// </summary>
     public class StrummingController : MonoBehaviour
     {
@@ -109,9 +109,9 @@ namespace Torvotor.Guitar
         /// </summary>
         void PlayStrumming(int strummingID, bool isWithSuppreess=false)
         {
-            StopCoroutine(PlayFingering());
-            StopCoroutine(PlayWithSuppress());
-            StopCoroutine(Play());
+            StopCoroutine("PlayFingering");
+            StopCoroutine("PlayWithSuppress");
+            StopCoroutine("Play");
             activeStrummingPattern = strummingModel.GetStrummingPattern(strummingID);
             currentStrummingIndex = 0;
             currentSuppressIndex = 0;
@@ -122,15 +122,15 @@ namespace Torvotor.Guitar
 
             if (playInactiveStrings)
             {
-                StartCoroutine(PlayFingering());
+                StartCoroutine("PlayFingering");
             }
             else if (isWithSuppreess)
             {
-                StartCoroutine(Play());
+                StartCoroutine("PlayWithSuppress");
             }
             else
             {
-                StartCoroutine(Play());
+                StartCoroutine("Play");
             }
         }
         /// <summary>
@@ -169,6 +169,7 @@ namespace Torvotor.Guitar
                     // at 10.02 s, that row fires in the same frame.
                     while (AudioSettings.dspTime >= (activeStrummingPattern[currentStrummingIndex][0]+nextTime))
                     {
+                        nextTime += activeStrummingPattern[currentStrummingIndex][0];
                         if (activeStrummingPattern[currentStrummingIndex][2] == -2)
                         {
                             controller.PlayRandomStrummingEffect();
@@ -219,6 +220,7 @@ namespace Torvotor.Guitar
                     }
                     while (AudioSettings.dspTime >= (activeStrummingPattern[currentStrummingIndex][0] + nextTime))
                     {
+                        nextTime += activeStrummingPattern[currentStrummingIndex][0];
                         if (currentStrummingIndex == 0)
                         {
                             print("start pattern1");
@@ -253,6 +255,7 @@ namespace Torvotor.Guitar
                     }
                     while (AudioSettings.dspTime >= (activeStrummingPattern[currentSuppressIndex][1] + stopTime))
                     {
+                        stopTime += activeStrummingPattern[currentSuppressIndex][1];
                         if (activeStrummingPattern[currentSuppressIndex][2] != -1)
                         {
                             controller.StopString((int)activeStrummingPattern[currentSuppressIndex][2]);

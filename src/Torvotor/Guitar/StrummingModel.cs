@@ -114,21 +114,21 @@ namespace Torvotor.Guitar
                     }
 
                     strummingPatterns[strumNumber][i][0] = tmpTime - lastTime;
-                    strummingPatterns[strumNumber][i][1] = tmp2Time;
+                    strummingPatterns[strumNumber][i][1] = tmpTime + tmp2Time - last2Time;
                     strummingPatterns[strumNumber][i][2] = strumming.StringTiming[i][5];
                     lastTime = tmpTime;
-                    last2Time = tmp2Time;
+                    last2Time = tmpTime + tmp2Time;
                 }
 
                 // Finishing
                 tmpTime = CalculateStartTime(3, 1, 0, strumming.Metrum, tempo);
 
-                // The last row is the finishing row. Its delay stretches the loop to the start of
-                // bar 3, which is two bars long (4.8 s at metrum 4 and tempo 100). Its -1 makes it
-                // play nothing.
-                strummingPatterns[strumNumber][strummingPatterns[strumNumber].Count - 1][0] = tmpTime - lastTime;
-                strummingPatterns[strumNumber][strummingPatterns[strumNumber].Count - 1][1] = tmpTime - last2Time;
-                strummingPatterns[strumNumber][strummingPatterns[strumNumber].Count - 1][2] = -1;
+                // The row after the timing rows is the finishing row. Its delay stretches the loop to
+                // the start of bar 3, which is two bars long (4.8 s at metrum 4 and tempo 100). Its -1
+                // makes it play nothing.
+                strummingPatterns[strumNumber][strumming.StringTiming.Count][0] = tmpTime - lastTime;
+                strummingPatterns[strumNumber][strumming.StringTiming.Count][1] = tmpTime - last2Time;
+                strummingPatterns[strumNumber][strumming.StringTiming.Count][2] = -1;
                 strumNumber++;
             }
         }
@@ -170,12 +170,12 @@ namespace Torvotor.Guitar
 
                     strummingPatterns[strumNumber].Add(new double[]{tmpTime-lastTime, tmp2Time-last2Time ,strumming.StringTiming[i][5]});
                     strummingPatterns[strumNumber][i][0] = tmpTime - lastTime;
-                    // The stored end value is the converted length itself, not a difference from
-                    // the previous row.
-                    strummingPatterns[strumNumber][i][1] = tmp2Time;
+                    // The stored end value is this row's end (start plus length) less the previous
+                    // row's end, so the ends chain like the delays.
+                    strummingPatterns[strumNumber][i][1] = tmpTime + tmp2Time - last2Time;
                     strummingPatterns[strumNumber][i][2] = strumming.StringTiming[i][5];
                     lastTime = tmpTime;
-                    last2Time = tmp2Time;
+                    last2Time = tmpTime + tmp2Time;
                 }
                 // Finishing
                 tmpTime = CalculateStartTime(3, 1, 0, strumming.Metrum, tempo);
