@@ -107,7 +107,7 @@ namespace Torvotor.Guitar
         /// strummingID must index a non-empty pattern (0 to 5); an empty list throws on the first
         /// row read below.
         /// </summary>
-        void PlayStrumming(int strummingID, bool isWithSuppreess=false)
+        void PlayStrumming(int strummingID, bool isWithSuppress=false)
         {
             StopCoroutine("PlayFingering");
             StopCoroutine("PlayWithSuppress");
@@ -124,7 +124,7 @@ namespace Torvotor.Guitar
             {
                 StartCoroutine("PlayFingering");
             }
-            else if (isWithSuppreess)
+            else if (isWithSuppress)
             {
                 StartCoroutine("PlayWithSuppress");
             }

@@ -12,7 +12,7 @@ namespace Torvotor.TorvotorGUI
 			get{ return played; }
 		}
 
-		#region unty methods
+		#region unity methods
 		public override void OnEnable()
 		{
 			base.OnEnable();
@@ -30,7 +30,7 @@ namespace Torvotor.TorvotorGUI
 
 		#endregion
 
-		#region methodes
+		#region methods
 
 		public virtual void RewindAnimation(){
 			if(played == true){
@@ -42,7 +42,7 @@ namespace Torvotor.TorvotorGUI
 
 		#endregion
 
-		#region hendlers
+		#region handlers
 
 		private void Pressed(object sender, System.EventArgs e)
 		{
