@@ -16,11 +16,11 @@ namespace Torvotor.Guitar
         List<List<double[]>> strummingPatterns;
         public double tempo = 100;
 
-        double tmpTime;
-        double tmp2Time;
+        double rowStart;
+        double rowLength;
 
-        double lastTime;
-        double last2Time;
+        double lastRowStart;
+        double lastRowEnd;
 
         StrummingContainer strummingContainer;
 
@@ -67,9 +67,9 @@ namespace Torvotor.Guitar
         /// <summary>
         /// Converts a tick length to seconds at the same scale; 960 ticks at tempo 100 is 0.6 s.
         /// </summary>
-        double CalculateEndTime(double t4, double tempo)
+        double CalculateEndTime(double ticks, double tempo)
         {
-            return t4*(1.0 / (16.0 * tempo));
+            return ticks*(1.0 / (16.0 * tempo));
         }
         public List<double[]> GetStrummingPattern(int index)
         {
@@ -97,37 +97,37 @@ namespace Torvotor.Guitar
             int strumNumber = 0;
             foreach (Strumming strumming in strummingSource)
             {
-                lastTime = 0;
-                last2Time = 0;
+                lastRowStart = 0;
+                lastRowEnd = 0;
                 for (int i = 0; i < strumming.StringTiming.Count; i++)
                 {
 
-                    tmpTime = CalculateStartTime(strumming.StringTiming[i][0], strumming.StringTiming[i][1], strumming.StringTiming[i][2], strumming.Metrum, tempo);
+                    rowStart = CalculateStartTime(strumming.StringTiming[i][0], strumming.StringTiming[i][1], strumming.StringTiming[i][2], strumming.Metrum, tempo);
                     // End values of zero or below are kept unconverted.
                     if (strumming.StringTiming[i][3] > 0)
                     {
-                        tmp2Time = CalculateEndTime(strumming.StringTiming[i][3], tempo);
+                        rowLength = CalculateEndTime(strumming.StringTiming[i][3], tempo);
                     }
                     else
                     {
-                        tmp2Time = strumming.StringTiming[i][3];
+                        rowLength = strumming.StringTiming[i][3];
                     }
 
-                    strummingPatterns[strumNumber][i][0] = tmpTime - lastTime;
-                    strummingPatterns[strumNumber][i][1] = tmpTime + tmp2Time - last2Time;
+                    strummingPatterns[strumNumber][i][0] = rowStart - lastRowStart;
+                    strummingPatterns[strumNumber][i][1] = rowStart + rowLength - lastRowEnd;
                     strummingPatterns[strumNumber][i][2] = strumming.StringTiming[i][5];
-                    lastTime = tmpTime;
-                    last2Time = tmpTime + tmp2Time;
+                    lastRowStart = rowStart;
+                    lastRowEnd = rowStart + rowLength;
                 }
 
                 // Finishing
-                tmpTime = CalculateStartTime(3, 1, 0, strumming.Metrum, tempo);
+                rowStart = CalculateStartTime(3, 1, 0, strumming.Metrum, tempo);
 
                 // The row after the timing rows is the finishing row. Its delay stretches the loop to
                 // the start of bar 3, which is two bars long (4.8 s at metrum 4 and tempo 100). Its -1
                 // makes it play nothing.
-                strummingPatterns[strumNumber][strumming.StringTiming.Count][0] = tmpTime - lastTime;
-                strummingPatterns[strumNumber][strumming.StringTiming.Count][1] = tmpTime - last2Time;
+                strummingPatterns[strumNumber][strumming.StringTiming.Count][0] = rowStart - lastRowStart;
+                strummingPatterns[strumNumber][strumming.StringTiming.Count][1] = rowStart - lastRowEnd;
                 strummingPatterns[strumNumber][strumming.StringTiming.Count][2] = -1;
                 strumNumber++;
             }
@@ -153,34 +153,34 @@ namespace Torvotor.Guitar
             int strumNumber = 0;
             foreach (Strumming strumming in strummingSource)
             {
-                lastTime = 0;
-                last2Time = 0;
+                lastRowStart = 0;
+                lastRowEnd = 0;
                 for (int i=0;i<strumming.StringTiming.Count;i++)
                 {
 
-                    tmpTime = CalculateStartTime(strumming.StringTiming[i][0], strumming.StringTiming[i][1], strumming.StringTiming[i][2], strumming.Metrum, tempo);
+                    rowStart = CalculateStartTime(strumming.StringTiming[i][0], strumming.StringTiming[i][1], strumming.StringTiming[i][2], strumming.Metrum, tempo);
                     if (strumming.StringTiming[i][3]>0)
                     {
-                        tmp2Time = CalculateEndTime(strumming.StringTiming[i][3], tempo);
+                        rowLength = CalculateEndTime(strumming.StringTiming[i][3], tempo);
                     }
                     else
                     {
-                        tmp2Time = strumming.StringTiming[i][3];
+                        rowLength = strumming.StringTiming[i][3];
                     }
 
-                    strummingPatterns[strumNumber].Add(new double[]{tmpTime-lastTime, tmp2Time-last2Time ,strumming.StringTiming[i][5]});
-                    strummingPatterns[strumNumber][i][0] = tmpTime - lastTime;
+                    strummingPatterns[strumNumber].Add(new double[]{rowStart-lastRowStart, rowLength-lastRowEnd ,strumming.StringTiming[i][5]});
+                    strummingPatterns[strumNumber][i][0] = rowStart - lastRowStart;
                     // The stored end value is this row's end (start plus length) less the previous
                     // row's end, so the ends chain like the delays.
-                    strummingPatterns[strumNumber][i][1] = tmpTime + tmp2Time - last2Time;
+                    strummingPatterns[strumNumber][i][1] = rowStart + rowLength - lastRowEnd;
                     strummingPatterns[strumNumber][i][2] = strumming.StringTiming[i][5];
-                    lastTime = tmpTime;
-                    last2Time = tmpTime + tmp2Time;
+                    lastRowStart = rowStart;
+                    lastRowEnd = rowStart + rowLength;
                 }
                 // Finishing
-                tmpTime = CalculateStartTime(3, 1, 0, strumming.Metrum, tempo);
+                rowStart = CalculateStartTime(3, 1, 0, strumming.Metrum, tempo);
                 // Appends the silent finishing row that pads the pattern to two bars.
-                strummingPatterns[strumNumber].Add(new double[] { tmpTime - lastTime , tmpTime-last2Time, -1 });
+                strummingPatterns[strumNumber].Add(new double[] { rowStart - lastRowStart , rowStart-lastRowEnd, -1 });
                 strumNumber++;
             }
         }
