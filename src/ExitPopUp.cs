@@ -30,7 +30,7 @@ public class ExitPopUp : MonoBehaviour, IPopUpInterface
 
         transform.localScale = Vector3.one * Camera.main.orthographicSize / PROJECTED_CAMERA_SCALE;
         // Placed 10 units along the camera's forward axis so it sits in front of the camera.
-        transform.localPosition = Vector3.zero + Vector3.forward * 10;
+        transform.localPosition = Vector3.forward * 10;
     }
 
     public void Close()

@@ -31,10 +31,10 @@ namespace Torvotor.Guitar
                 if (transform.localScale != newScale)
                 {
                     transform.localScale = newScale;
-                    newScale = transform.FindChild("Sprite").transform.localScale;
+                    newScale = transform.FindChild("Sprite").localScale;
                     newScale.x += dif;
                     newScale.y += dif;
-                    transform.FindChild("Sprite").transform.localScale = newScale;
+                    transform.FindChild("Sprite").localScale = newScale;
 
                 }
             }
