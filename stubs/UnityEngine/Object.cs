@@ -159,14 +159,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Stops only a routine started with this same enumerator.
-        /// </summary>
-        public void StopCoroutine(IEnumerator routine)
-        {
-            routines.RemoveAll(r => r.enumerator == routine);
-        }
-
-        /// <summary>
         /// Stops every routine started by this method name.
         /// </summary>
         public void StopCoroutine(string methodName)
